@@ -85,6 +85,6 @@ public class GameManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
+        getLevelByMoney();
     }
 }
