@@ -77,7 +77,8 @@ public class Fish : MonoBehaviour
     {
         m_life -= damage;
 
-        if(m_life <= 0)
+        // Only the hit that ends its life kills it; later hits before Destroy do nothing.
+        if(m_life <= 0 && m_life + damage > 0)
         {
             var go = Instantiate<GameObject>(
                 Resources.Load<GameObject>("explosion"), 

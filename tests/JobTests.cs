@@ -116,8 +116,10 @@ public class JobTests
         Assert.Empty(all<Web>());
 
         Web.Create(big.transform.position);
+        Web.Create(big.transform.position);
         run(0.02f);
         Assert.Empty(all<Fish>());
+        Assert.Equal("$1009", m_manager.moneyText.text);
     }
 
     [Fact]
