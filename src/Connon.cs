@@ -39,7 +39,7 @@ public class Connon : MonoBehaviour
                 if (GameManager.instance.money >= GameManager.instance.getOneShootCost())
                 {
                     m_Timer = 0.1f;
-                    var fire = Fire.Create(transform.TransformPoint(0, 1f, 0), new Vector3(0, 0, angle));
+                    Fire.Create(transform.TransformPoint(0, 1f, 0), new Vector3(0, 0, angle));
                     GameManager.instance.setMoney(-GameManager.instance.getOneShootCost());
                 }
                 else
